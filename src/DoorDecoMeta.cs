@@ -24,9 +24,8 @@ public class DoorDecoMeta : DecorationMeta
         }else{
             if(isLocked)
             {
-                // The selected item must be non-null here, or this throws when the player holds
-                // nothing.
-                if(gameManager.GetPlayerSelectedItem().name == keyName)
+                // With nothing selected the door stays shut.
+                if(gameManager.GetPlayerSelectedItem()?.name == keyName)
                 {
                     isOpen = true;
                     this.gameObject.GetComponent<SpriteRenderer>().sprite = openSprite;

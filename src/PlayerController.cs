@@ -202,12 +202,11 @@ public class PlayerController : MonoBehaviour
     }
 
     /// <summary>
-    /// The selected slot must hold a stack, because GetItemInSlot returns null for an empty or
-    /// out-of-range slot.
+    /// Null when the selected slot is empty or out of range.
     /// </summary>
     public Item GetSelectedItem()
     {
-        return inventory.GetItemInSlot(currentHotbarSlot).itemType;
+        return inventory.GetItemInSlot(currentHotbarSlot)?.itemType;
     }
 
     /// <summary>

@@ -34,11 +34,14 @@ public class Recipe : MonoBehaviour
     }
 
     /// <summary>
-    /// Does not check CanCraft itself, so callers must check first. Ingredients are removed before
-    /// outputs are added.
+    /// Changes nothing when CanCraft refuses. Ingredients are removed before outputs are added.
     /// </summary>
     public void Craft(Inventory inventory)
     {
+        if(!CanCraft(inventory))
+        {
+            return;
+        }
         for(int i = 0; i< ingredients.Count; i++)
         {
             inventory.RemoveCountOfItem(itemList.GetItem(ingredients[i]), ingredientCounts[i]);

@@ -4,7 +4,7 @@ public class StorageDecoMeta : DecorationMeta
 {
     private string loadString = "";
     /// <summary>
-    /// One inventory is shared by every chest, so each chest's Start replaces it for all chests.
+    /// One inventory is shared by every chest; only a chest staged to load replaces it.
     /// </summary>
     private static Inventory inventory;//Chests are shared, so might as well make it static
 
@@ -27,8 +27,14 @@ public class StorageDecoMeta : DecorationMeta
         Debug.Log("Start() chest");
         // The shared inventory is always created with 30 slots, matching the fixed loop in
         // CopyInventory.
-        StorageDecoMeta.inventory = new Inventory(30);
-        LoadChest(loadString);
+        if (StorageDecoMeta.inventory == null || loadString != "")
+        {
+            StorageDecoMeta.inventory = new Inventory(30);
+        }
+        if (loadString != "")
+        {
+            LoadChest(loadString);
+        }
     }
 
     /// <summary>
