@@ -25,7 +25,7 @@ public class JobTests : Play
         Assert.That(Scene, Is.EqualTo("GameEngine"));
         var seeds = new[] { "blueberry", "carrot", "grape", "lettuce", "pepper", "pumpkin", "radish", "tomato", "wood" };
         Assert.That(Slots, Is.EqualTo(string.Join("|", seeds.Select(s => s + "_seeds 3")) + "|-|-|-"));
-        Assert.That((Top(4, 9), Top(50, 16)), Is.EqualTo(("printer", "stove")));
+        Assert.That((Top(4, 9), Top(50, 16), Top(5, 13), Top(14, 0), Top(63, 9)), Is.EqualTo(("printer", "stove", "unlocked_door", "red_bed", "soil")));
         var placed = WorldModifier.virtualTileMap.Cast<VirtualTile>().SelectMany(t => new[] { t.decoration1, t.decoration2, t.decoration3 })
             .Where(d => d != null).Select(d => d.GetComponent<DecorationMeta>().item.name).ToList();
         Assert.That(placed.Count(n => n == "unlocked_door"), Is.EqualTo(12));
@@ -230,7 +230,7 @@ public class JobTests : Play
         var before = Slots;
         Run("key E");
         Assert.That(Scene, Is.EqualTo("FishingScene"));
-        Assert.That(File.Exists(Path.Combine(Application.persistentDataPath, "World.xml")), Is.True);
+        Assert.That(new[] { "Player.xml", "World.xml" }.Select(f => File.Exists(Path.Combine(Application.persistentDataPath, f))), Is.EqualTo(new[] { true, true }));
         // Two hooks go out of the top; the last one is aimed at an asteroid, and then the trip is over.
         Run("mouse 0 5", "click", "click");
         for (int frame = 0; frame < 3000 && Scene == "FishingScene"; frame++)

@@ -20,8 +20,7 @@ public abstract class Play
     [SetUp]
     public void StartProgram()
     {
-        var folder = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString());
-        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", folder);
+        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString()));
         console = Console.Out;
         log = new StringWriter();
         Console.SetOut(log);
@@ -33,6 +32,7 @@ public abstract class Play
     {
         Console.SetOut(console);
         if (TestContext.CurrentContext.Result.FailCount > 0) Console.WriteLine(log);
+        Directory.Delete(Application.persistentDataPath, true);
     }
 
     // A new run of the program: static fields as they start, then the main menu.
