@@ -18,8 +18,6 @@ namespace UnityEngine
         static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static bool building;
 
-        public static int frameCount { get; private set; }
-
         public static void RegisterScene(string name, Action build) => scenes[name] = build;
 
         // Takes an object out of the scene, to serve as a prefab: it gets no messages and Find does not see it.
@@ -43,7 +41,6 @@ namespace UnityEngine
             foreach (var obj in doomed.ToArray()) Kill(obj);
             doomed.Clear();
             Input.EndFrame();
-            frameCount++;
             if (pendingScene != null) LoadPending();
         }
 

@@ -49,7 +49,6 @@ namespace UnityEngine
 
         public float this[int index] => index == 0 ? x : index == 1 ? y : z;
 
-        public static Vector3 zero => new Vector3(0, 0, 0);
         public static Vector3 up => new Vector3(0, 1, 0);
         public static Vector3 right => new Vector3(1, 0, 0);
         public static Vector3 forward => new Vector3(0, 0, 1);

@@ -66,7 +66,7 @@ namespace UnityEngine.InputSystem
 
         public bool Press(string control, object value = null)
         {
-            if (!actionMaps.TryGetValue(currentActionMap, out var map) || !map.TryGetValue(control, out var action)) return false;
+            if (!actionMaps.TryGetValue(currentActionMap ?? "", out var map) || !map.TryGetValue(control, out var action)) return false;
             Engine.Send(gameObject, "On" + action, new InputValue(value));
             return true;
         }

@@ -98,7 +98,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0, Tab = 9, Escape = 27,
+        Tab = 9, Escape = 27,
         Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
         E = 101
     }
