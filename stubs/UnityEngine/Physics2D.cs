@@ -125,7 +125,8 @@ namespace UnityEngine
                 {
                     Collider2D a = colliders[i], b = colliders[j];
                     if (a.gameObject == b.gameObject || (a.GetComponent<Rigidbody2D>() == null && b.GetComponent<Rigidbody2D>() == null)) continue;
-                    if (!a.Overlaps(b.Box().min, b.Box().max)) continue;
+                    var (min, max) = b.Box();
+                    if (!a.Overlaps(min, max)) continue;
                     now.Add((a, b));
                     if (touching.Contains((a, b))) continue;
                     if (a.isTrigger || b.isTrigger)
