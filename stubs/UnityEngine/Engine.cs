@@ -44,9 +44,10 @@ namespace UnityEngine
             if (pendingScene != null) LoadPending();
         }
 
-        internal static IEnumerable<GameObject> SceneObjects() => roots.ToArray().SelectMany(root => root.transform.Walk()).Select(t => t.gameObject);
+        internal static IEnumerable<GameObject> ActiveObjects()
+            => roots.ToArray().SelectMany(root => root.transform.Walk()).Select(t => t.gameObject).Where(go => go.activeInHierarchy);
 
-        static List<MonoBehaviour> Running() => SceneObjects().Where(go => go.activeInHierarchy)
+        static List<MonoBehaviour> Running() => ActiveObjects()
             .SelectMany(go => go.components).OfType<MonoBehaviour>().Where(mb => mb.enabled && mb.awoken && !mb.destroyed).ToList();
 
         static void RunStarts()

@@ -43,7 +43,7 @@ namespace UnityEngine
         public static void Destroy(Object obj) => Engine.Destroy(obj);
 
         public static Object FindObjectOfType(Type type)
-            => Engine.SceneObjects().Where(go => go.activeInHierarchy).SelectMany(go => go.components).FirstOrDefault(type.IsInstanceOfType);
+            => Engine.ActiveObjects().SelectMany(go => go.components).FirstOrDefault(type.IsInstanceOfType);
     }
 
     public class GameObject : Object
@@ -100,7 +100,7 @@ namespace UnityEngine
             }
         }
 
-        public static GameObject Find(string name) => Engine.SceneObjects().FirstOrDefault(go => go.name == name && go.activeInHierarchy);
+        public static GameObject Find(string name) => Engine.ActiveObjects().FirstOrDefault(go => go.name == name);
     }
 
     public class Component : Object

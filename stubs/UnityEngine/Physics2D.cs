@@ -103,7 +103,7 @@ namespace UnityEngine
         public const float gravity = -9.81f;
         internal static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 
-        internal static List<Collider2D> Colliders() => Engine.SceneObjects().Where(go => go.activeInHierarchy)
+        internal static List<Collider2D> Colliders() => Engine.ActiveObjects()
             .SelectMany(go => go.GetComponents<Collider2D>()).Where(c => c.enabled).ToList();
 
         public static Collider2D[] OverlapBoxAll(Vector2 point, Vector2 size, float angle)
@@ -113,7 +113,7 @@ namespace UnityEngine
         // told when it begins to touch, and a trigger pair when it stops.
         internal static void Simulate()
         {
-            foreach (var body in Engine.SceneObjects().Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<Rigidbody2D>()))
+            foreach (var body in Engine.ActiveObjects().SelectMany(go => go.GetComponents<Rigidbody2D>()))
             {
                 body.Step(Time.fixedDeltaTime);
             }

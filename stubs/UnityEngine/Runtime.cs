@@ -90,7 +90,7 @@ namespace UnityEngine
     // Screen units are world units.
     public class Camera : Behaviour
     {
-        public static Camera main => Engine.SceneObjects().Where(go => go.activeInHierarchy && go.CompareTag("MainCamera"))
+        public static Camera main => Engine.ActiveObjects().Where(go => go.CompareTag("MainCamera"))
             .Select(go => go.GetComponent<Camera>()).FirstOrDefault(camera => camera != null && camera.enabled);
 
         public Vector3 ScreenToWorldPoint(Vector3 position) => position;
