@@ -166,9 +166,8 @@ public class JobTests : Play
     public void AChestKeepsAStackThatAllChestsShareAndCantBeTakenWhileFull()
     {
         StartGame();
-        Hold("chest");
-        Point(23, 6);
-        Run("rightclick", "rightclick", "send \"Chest Player Slot 0\" Click", "send \"Chest Slot 0\" Click", "key Tab", "click");
+        StoreInChest(0, 0);
+        Run("click");
         var chest = Cell(23, 6).decoration2.GetComponent<StorageDecoMeta>();
         Assert.That((Top(23, 6), chest.GetInventory().GetItemInSlot(0).count, Count("blueberry_seeds")), Is.EqualTo(("chest", 3, 0)));
         Hold("chest");
@@ -223,9 +222,8 @@ public class JobTests : Play
     public void AFishingTripSavesAndRestoresTheGameAndAddsTheCatch()
     {
         StartGame();
-        Hold("chest");
-        Point(23, 6);
-        Run("rightclick", "rightclick", "send \"Chest Player Slot 0\" Click", "send \"Chest Slot 0\" Click", "key Tab", "move 0 -1", "wait 15", "move 0 0");
+        StoreInChest(0, 0);
+        Run("move 0 -1", "wait 15", "move 0 0");
         var saved = Player.GetPositionVector();
         var before = Slots;
         Run("key E");

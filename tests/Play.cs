@@ -88,5 +88,14 @@ public abstract class Play
 
     static int Step(float distance) => Math.Abs(distance) > 0.02f ? Math.Sign(distance) : 0;
 
+    // Places a chest on cell 23, 6, opens it, moves a stack from the player's slot into the chest's
+    // slot and closes it.
+    protected void StoreInChest(int playerSlot, int chestSlot)
+    {
+        Hold("chest");
+        Point(23, 6);
+        Run("rightclick", "rightclick", $"send \"Chest Player Slot {playerSlot}\" Click", $"send \"Chest Slot {chestSlot}\" Click", "key Tab");
+    }
+
     protected void AssertNoErrors() => Assert.That(log.ToString(), Does.Not.Contain("Exception").And.Not.Contain("Error:"));
 }

@@ -57,9 +57,7 @@ public class RuleTests : Play
     public void TheWorldIsSavedCellByCellWithAChestsSlots()
     {
         StartGame();
-        Hold("chest");
-        Point(23, 6);
-        Run("rightclick", "rightclick", "send \"Chest Player Slot 1\" Click", "send \"Chest Slot 2\" Click", "key Tab");
+        StoreInChest(1, 2);
         Get<WorldModifier>("World").SaveWorld();
         var cells = Saved("World.xml");
         Assert.That(cells, Does.Contain("4|9|Floor|null|printer|null|False"));
