@@ -19,6 +19,8 @@ public static class Host
     {
         Scenes.Register();
         SceneManager.LoadScene("MainMenu");
+        // The load takes effect at the end of the first frame; the second runs the menu's Start.
+        Engine.Frame();
         Engine.Frame();
     }
 
@@ -70,7 +72,7 @@ public static class Host
                 });
                 break;
             case "show":
-                var shown = words.Count > 1 ? new[] { Find(words[1]) } : SceneManager.GetActiveScene().GetRootGameObjects();
+                var shown = words.Count > 1 ? new[] { Find(words[1]) } : SceneManager.GetActiveScene().GetRootGameObjects().Where(go => go.activeSelf);
                 foreach (var root in shown.Where(go => go != null)) Show(root, "");
                 break;
             case "quit":

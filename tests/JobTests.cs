@@ -214,8 +214,10 @@ public class JobTests : Play
         StartGame();
         Run("key Escape");
         Assert.That((Find("Pause Menu") != null, Get<PlayerInput>("Player").currentActionMap), Is.EqualTo((true, "UI")));
+        Assert.That(Shown(), Does.Contain("\nPause Menu ").And.Contain("\"Paused\""));
         Run("key Escape");
         Assert.That((Find("Pause Menu") != null, Get<PlayerInput>("Player").currentActionMap), Is.EqualTo((false, "Player")));
+        Assert.That(Shown(), Does.Not.Contain("\nPause Menu ").And.Not.Contain("\nInventory ").And.Not.Contain("\nChest "));
     }
 
     [Test]
@@ -278,13 +280,11 @@ public class JobTests : Play
     [Test]
     public void TheMainMenuKeepsVolumesAndQuits()
     {
-        Run("wait 1");
         Assert.That((Get<Slider>("Music Slider").value, Get<Slider>("SFX Slider").value), Is.EqualTo((0.5f, 0.5f)));
         Run("send \"Music Slider\" SetVolume 0.3");
         Get<AudioUtils>("Music Slider").mixer.GetFloat("MusicVol", out float level);
         Assert.That(level, Is.EqualTo(Math.Log10(0.3) * 20 - 10).Within(1e-4));
         Restart();
-        Run("wait 1");
         Assert.That(Get<Slider>("Music Slider").value, Is.EqualTo(0.3f));
         Assert.That(Run("send Quit QuitGame"), Is.False);
         Restart();

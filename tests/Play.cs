@@ -97,5 +97,13 @@ public abstract class Play
         Run("rightclick", "rightclick", $"send \"Chest Player Slot {playerSlot}\" Click", $"send \"Chest Slot {chestSlot}\" Click", "key Tab");
     }
 
+    // What `show` prints of the whole scene.
+    protected string Shown()
+    {
+        int start = log.ToString().Length;
+        Run("show");
+        return log.ToString().Substring(start);
+    }
+
     protected void AssertNoErrors() => Assert.That(log.ToString(), Does.Not.Contain("Exception").And.Not.Contain("Error:"));
 }
