@@ -48,7 +48,7 @@ public class ChestUI : InventoryUI
 			slots[i + playerInventory.size].SetContents(chestInventory.GetItemSlot(i));
 		}
 
-		carriedItemImage.enabled = false;
+		carriedItemImage.enabled = IsCarrying();
 	}
 
 	public override void DepositItem(SlotUI slotUI)

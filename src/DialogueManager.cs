@@ -115,12 +115,13 @@ public class DialogueManager : MonoBehaviour
     {
         foreach(string tag in currentTags)
         {
-            // A tag without exactly one ':' is logged, but one with no ':' then throws at
-            // splitTag[1]; extra parts after the second are ignored.
+            // A tag without exactly one ':' is logged, and one with no ':' is skipped; extra parts
+            // after the second are ignored.
             string[] splitTag = tag.Split(':');
             if(splitTag.Length != 2)
             {
                 Debug.LogError("Error with tag parsing");
+                if(splitTag.Length < 2) continue;
             }
             string tagKey = splitTag[0].Trim();
             string tagValue = splitTag[1].Trim();

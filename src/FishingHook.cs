@@ -15,7 +15,9 @@ public class FishingHook : MonoBehaviour
 
     void Start()
     {
-        
+        // Each trip counts its catch from zero, so an earlier trip's catch is not handed out again.
+        FishingProjectile.asteroids = 0;
+        FishingProjectile.golds = 0;
     }
 
     void Update()
@@ -31,7 +33,7 @@ public class FishingHook : MonoBehaviour
             if((bool)GameObject.Find("Hook")){
                 this.StopCoroutine("rotateHook");
             }
-        }else if(Input.GetKeyDown(KeyCode.Escape) || maxHooks == 0){
+        }else if(Input.GetKeyDown(KeyCode.Escape) || maxHooks <= 0){
             SceneManager.LoadScene("GameEngine");
         }
     }

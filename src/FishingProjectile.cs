@@ -8,8 +8,8 @@ public class FishingProjectile : MonoBehaviour
     public FishingHook launcherScript;
     private float speed = 4.0f;
     /// <summary>
-    /// Static totals carry across projectiles and are copied into FishingStaticClass for the main
-    /// scene to read.
+    /// Static totals carry across the projectiles of one trip and are copied into FishingStaticClass
+    /// for the main scene to read.
     /// </summary>
     public static int asteroids;
     public static int golds;

@@ -60,7 +60,7 @@ public class InventoryUI : MonoBehaviour
 		{
 			slots[i].SetContents(playerInventory.GetItemSlot(i));
 		}
-		carriedItemImage.enabled = false;
+		carriedItemImage.enabled = isCarryingItem;
 
 	}
 
@@ -85,10 +85,10 @@ public class InventoryUI : MonoBehaviour
 
 	public void OnClose()
 	{
-		// A stack still carried on close goes back into the inventory so it is not lost.
-		if (isCarryingItem)
+		// A stack still carried on close goes back into the inventory so it is not lost; what does not
+		// fit stays in hand.
+		if (isCarryingItem && playerInventory.AddItemStack(carriedItem))
 		{
-			playerInventory.AddItemStack(carriedItem);
 			SetCarriedItem(null);
 		}
 		tooltip.ToggleOff();

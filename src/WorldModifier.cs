@@ -126,7 +126,7 @@ public class WorldModifier : MonoBehaviour
         if (File.Exists(path))
         {
             XmlSerializer serializer = new XmlSerializer(typeof(List<string>));
-            FileStream stream = new FileStream(path, FileMode.Open);
+            using FileStream stream = new FileStream(path, FileMode.Open);
 
             List<string> loadList = serializer.Deserialize(stream) as List<string>;
 
@@ -171,11 +171,11 @@ public class WorldModifier : MonoBehaviour
 
                     DecorationItem item = (DecorationItem)itemList.GetItem(itemName);
 
-                    PlaceDecoration(worldPos, item);
+                    bool placed = PlaceDecoration(worldPos, item);
 
-                    // Only an item named "chest" has its contents restored; the full "name::slots"
-                    // text goes to StageChestLoad.
-                    if (itemName == "chest")
+                    // Only an item named "chest" that was placed has its contents restored; the full
+                    // "name::slots" text goes to StageChestLoad.
+                    if (placed && itemName == "chest")
                     {
                         StorageDecoMeta chestMeta = virtualTileMap[x, y].decoration2.GetComponent<StorageDecoMeta>();
                         Debug.Log("YEP CHEST: " + saveWords[4]);
@@ -435,11 +435,15 @@ public class WorldModifier : MonoBehaviour
     }
 
     /// <summary>
-    /// Placement is tried even when nothing was removed, so a refused removal usually makes
-    /// placement fail for lack of room.
+    /// A person in the cell stops the replace before anything is removed. Placement is tried even
+    /// when nothing was removed, so a refused removal usually makes placement fail for lack of room.
     /// </summary>
     public bool ReplaceDecoration(Vector3 worldPosition, Item item)
     {
+        if (collidesWithPeople(GetComponent<Grid>().GetCellCenterWorld(GetComponent<Grid>().WorldToCell(worldPosition)), GetComponent<Grid>().cellSize / 2))
+        {
+            return false;
+        }
         RemoveDecoration(worldPosition);
         return PlaceDecoration(worldPosition, item);
     }

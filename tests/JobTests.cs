@@ -117,6 +117,13 @@ public class JobTests : Play
         Assert.That((Top(20, 6), Count("blueberry")), Is.EqualTo(("soil", 1)));
         Run("rightclick", "click");
         Assert.That((Top(20, 6), Count("blueberry_seeds")), Is.EqualTo(("soil", 1)));
+        // A seed that comes of age under the player keeps growing until the player steps off.
+        Run("rightclick");
+        WalkTo(3.28f, 1.04f);
+        Run("wait 520");
+        Assert.That(Top(20, 6), Is.EqualTo("blueberry_seeds"));
+        WalkTo(3.65f, 0.8f);
+        Assert.That(Top(20, 6), Is.EqualTo("blueberry_plant"));
     }
 
     [Test]
@@ -176,6 +183,14 @@ public class JobTests : Play
         Assert.That(Get<Image>("Chest Slot 0/0").sprite.name, Is.EqualTo("blueberry_seeds"));
         Run("send \"Chest Slot 0\" Click", "send \"Chest Player Slot 0\" Click", "key Tab", "click");
         Assert.That((Top(24, 7), Count("chest"), Count("blueberry_seeds")), Is.EqualTo(((string)null, 1, 3)));
+        // A stack taken out while the player's inventory is full stays in hand when the chest closes.
+        Point(23, 6);
+        Run("rightclick", "send \"Chest Player Slot 0\" Click", "send \"Chest Slot 0\" Click");
+        foreach (var item in Get<ItemList>("ItemList").items.Where(i => Count(i.name) == 0 && i.name != "blueberry_seeds").Take(31)) Run("send GameManager GiveItem " + item.name);
+        Run("send \"Chest Slot 0\" Click", "key Tab", "rightclick");
+        Assert.That(Get<ChestUI>("Chest").carriedItemImage.enabled, Is.True);
+        Run("send \"Chest Slot 0\" Click");
+        Assert.That(chest.GetInventory().GetItemInSlot(0).count, Is.EqualTo(3));
         AssertNoErrors();
     }
 
@@ -225,27 +240,38 @@ public class JobTests : Play
     {
         StartGame();
         StoreInChest(0, 0);
-        Run("move 0 -1", "wait 15", "move 0 0");
+        // A second chest where the player will stand, so the load finds the player in its cell.
+        Hold("chest");
+        Point(22, 3);
+        Run("rightclick", "move 0 -1", "wait 15", "move 0 0");
         var saved = Player.GetPositionVector();
         var before = Slots;
         Run("key E");
         Assert.That(Scene, Is.EqualTo("FishingScene"));
         Assert.That(new[] { "Player.xml", "World.xml" }.Select(f => File.Exists(Path.Combine(Application.persistentDataPath, f))), Is.EqualTo(new[] { true, true }));
         // Two hooks go out of the top; the last one is aimed at an asteroid, and then the trip is over.
-        Run("mouse 0 5", "click", "click");
-        for (int frame = 0; frame < 3000 && Scene == "FishingScene"; frame++)
+        void Fish()
         {
-            bool aligned = GameObject.Find("HookLauncher").GetComponent<FishingHook>().getHooks() == 1 && UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects()
-                .Where(go => go.name.Contains("Asteroid")).Any(a => Math.Abs(a.transform.position.x + a.GetComponent<Rigidbody2D>().velocity.x * (a.transform.position.y + 4) / 2) < 0.1f);
-            Run(aligned && GameObject.Find("Hook(Clone)") == null ? "click" : "wait 1");
+            Run("mouse 0 5", "click", "click");
+            for (int frame = 0; frame < 3000 && Scene == "FishingScene"; frame++)
+            {
+                bool aligned = GameObject.Find("HookLauncher").GetComponent<FishingHook>().getHooks() == 1 && UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects()
+                    .Where(go => go.name.Contains("Asteroid")).Any(a => Math.Abs(a.transform.position.x + a.GetComponent<Rigidbody2D>().velocity.x * (a.transform.position.y + 4) / 2) < 0.1f);
+                Run(aligned && GameObject.Find("Hook(Clone)") == null ? "click" : "wait 1");
+            }
+            Run("wait 1");
         }
-        Run("wait 1");
+        Fish();
         Assert.That(Scene, Is.EqualTo("GameEngine"));
         Assert.That(FishingProjectile.asteroids + FishingProjectile.golds, Is.EqualTo(1));
         Assert.That((Count("rock"), Count("metal")), Is.EqualTo((FishingProjectile.asteroids, FishingProjectile.golds)));
         Assert.That(Player.GetPositionVector(), Is.EqualTo(saved));
         Assert.That(string.Join("|", Slots.Split('|').Select(s => s.StartsWith("rock") || s.StartsWith("metal") ? "-" : s)), Is.EqualTo(before));
         Assert.That((Top(23, 6), Cell(23, 6).decoration2.GetComponent<StorageDecoMeta>().GetInventory().GetItemInSlot(0).count), Is.EqualTo(("chest", 3)));
+        // A second trip hands out only its own catch.
+        Run("key E");
+        Fish();
+        Assert.That(Count("rock") + Count("metal"), Is.EqualTo(2));
 
         Run("key E", "key Escape", "wait 1");
         Assert.That(Scene, Is.EqualTo("GameEngine"));
@@ -275,6 +301,9 @@ public class JobTests : Play
         Assert.That(Line(), Is.EqualTo("Hello there, farmer!\n"));
         Run("click", "click", "send DialogueManager MakeChoice 0", "click", "click", "move 0 -1", "wait 25");
         Assert.That(Find("NPC/0").activeSelf, Is.False);
+        // A tag with no ':' is passed over.
+        Get<DialogueManager>("DialogueManager").EnterDialogue(new TextAsset("{\"inkVersion\":21,\"root\":[[\"^Hi! \",\"#\",\"^smile\",\"/#\",\"\\n\",[\"done\",{\"#n\":\"g-0\"}],null],\"done\",null],\"listDefs\":{}}"));
+        Assert.That(Line(), Is.EqualTo("Hi!\n"));
     }
 
     [Test]
