@@ -100,6 +100,6 @@ public class GameManager : MonoBehaviour
 
     public void RemovePlayerItem(string name)
     {
-        _player.RemoveItemFromInvenory(GetItem(name));
+        _player.RemoveItemFromInventory(GetItem(name));
     }
 }

@@ -212,7 +212,7 @@ public class PlayerController : MonoBehaviour
     /// <summary>
     /// Removes one unit, taken from the first slot that holds the item.
     /// </summary>
-    public void RemoveItemFromInvenory(Item item)
+    public void RemoveItemFromInventory(Item item)
     {
         inventory.RemoveCountOfItem(item, 1);
     }
