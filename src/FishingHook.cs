@@ -30,7 +30,7 @@ public class FishingHook : MonoBehaviour
             //Audio
             fireSound.Play();
             // Aiming stops while an object named "Hook" exists.
-            if((bool)GameObject.Find("Hook")){
+            if(GameObject.Find("Hook")){
                 this.StopCoroutine("rotateHook");
             }
         }else if(Input.GetKeyDown(KeyCode.Escape) || maxHooks <= 0){
