@@ -36,7 +36,6 @@ public class CraftingUI : MonoBehaviour
     public void Open(bool isCooking)
     {
     	gameObject.SetActive(true);
-        int i = 0;
         foreach (Recipe recipe in recipeList.recipes){
             if (recipe.isUnlocked && recipe.isCooking == isCooking){
                 GameObject newRecipe = Instantiate(recipePrefab, recipes);
@@ -44,7 +43,6 @@ public class CraftingUI : MonoBehaviour
                 recipeUi.OnCreated(this, recipe);
                 recipeUi.InitializeUI();
                 recipeUIs.Add(recipeUi);
-                i++;
                 recipeUi.RefreshShadow(inventory);
 
             }
