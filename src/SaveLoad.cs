@@ -25,8 +25,7 @@ public class SaveLoad : MonoBehaviour
         {
             try
             {
-                var data = JsonUtility.FromJson<PlayerData>(File.ReadAllText(filePath));
-                return data;
+                return JsonUtility.FromJson<PlayerData>(File.ReadAllText(filePath));
             }
             catch(System.ArgumentException)
             {
