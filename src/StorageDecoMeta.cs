@@ -69,7 +69,7 @@ public class StorageDecoMeta : DecorationMeta
             var item = inventory.GetItemInSlot(i);
             if(item != null)
             {
-                StorageDecoMeta.inventory.AddItemToSlot(i, inventory.GetItemInSlot(i));
+                StorageDecoMeta.inventory.AddItemToSlot(i, item);
             }
         }
     }
